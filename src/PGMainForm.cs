@@ -616,7 +616,7 @@ namespace PrinterGuard
 
         private String get_mac_address()
         {
-            String ret = NetworkInterface.GetAllNetworkInterfaces().Select(nic => nic.GetPhysicalAddress().ToString()).FirstOrDefault();
+            String ret = NetworkInterface.GetAllNetworkInterfaces().Select(nic => nic.GetPhysicalAddress().ToString()).FirstOrDefault(mac => mac != "");
             return ret.ToString();
 
         } // End of get_mac_address
