@@ -1417,7 +1417,7 @@ namespace PrinterGuard
                 pd.PrintPage += (object sender1, PrintPageEventArgs args) =>
                 {
 
-                    System.Drawing.Image test_print = System.Drawing.Image.FromFile(Path.GetDirectoryName(Application.ExecutablePath) + "\\11-channel-printer-can.jpg");
+                    System.Drawing.Image test_print = System.Drawing.Image.FromFile(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "11-channel-printer-can.jpg"));
 
                     System.Drawing.Rectangle m = args.MarginBounds;
 

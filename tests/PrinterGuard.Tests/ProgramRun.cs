@@ -101,6 +101,19 @@ namespace PrinterGuard.Tests
             wait_for_message("Printer has been added to scheduler.");
         }
 
+        // A data folder with printers validated through add_printer (at 5000, 7000, 9000); the program
+        // lists them from its next start on
+        public static string validated_home(params string[] printers)
+        {
+            string home = new_data_home();
+            using (ProgramRun run = new ProgramRun(home))
+            {
+                for (int i = 0; i < printers.Length; i++)
+                    run.add_printer(printers[i], DateTime.Now.AddDays(30).ToString("M/d/yyyy"), 5000 + 2000 * i);
+            }
+            return home;
+        }
+
         public void Dispose()
         {
             exit_answer = DialogResult.Yes;
@@ -167,11 +180,12 @@ namespace PrinterGuard.Tests
             }
         }
 
-        // Runs the program in a child process (mono PrinterGuard.Tests.exe, behind an optional wrapper such as faketime)
-        // and returns the messages it showed before it exited
-        public static string run_child(string data_home, string wrapper = "")
+        // Runs the program in a child process (mono PrinterGuard.Tests.exe [mode], behind an optional wrapper such as
+        // faketime) and returns the messages it showed before it exited. There the program's exe path
+        // (Application.ExecutablePath) is this folder, next to the test image.
+        public static string run_child(string data_home, string wrapper = "", string mode = "")
         {
-            ProcessStartInfo info = new ProcessStartInfo("/usr/bin/env", wrapper + " mono \"" + typeof(ProgramRun).Assembly.Location + "\"")
+            ProcessStartInfo info = new ProcessStartInfo("/usr/bin/env", wrapper + " mono \"" + typeof(ProgramRun).Assembly.Location + "\" " + mode)
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
@@ -191,8 +205,15 @@ namespace PrinterGuard.Tests
             }
         }
 
-        public static void Main()
+        public static void Main(string[] args)
         {
+            // Mode "tick": one tick of the print scheduler after the start, then exit
+            if (args.Length > 0 && args[0] == "tick")
+            {
+                new ProgramRun(Environment.GetEnvironmentVariable("XDG_DATA_HOME")).call("print_scheduler_timer_Tick", null, EventArgs.Empty);
+                Environment.Exit(0);
+            }
+
             Thread watcher = new Thread(() => watch_message_boxes((caption, text) =>
             {
                 Console.WriteLine(text);
