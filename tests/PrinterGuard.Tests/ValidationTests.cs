@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Net;
 using System.Windows.Forms;
 using Xunit;
 
@@ -59,6 +60,42 @@ namespace PrinterGuard.Tests
                 });
                 run.wait_for_message("Key: PG-1234-TEST is not valid.");
                 ProgramRun.wait_for(() => run.ui(() => validate.Text) == "Validate");
+            }
+        }
+
+        [Fact]
+        public void unreachable_server_is_reported()
+        {
+            IWebProxy proxy = WebRequest.DefaultWebProxy;
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:9");
+            try
+            {
+                using (ProgramRun run = new ProgramRun())
+                {
+                    Button validate = run.get<Button>("validate_button");
+                    ComboBox type = run.get<ComboBox>("subkeytype_combobox");
+                    run.ui(() =>
+                    {
+                        run.get<TabControl>("main_tabcontrol").SelectedIndex = 1;
+                        run.get<ComboBox>("printer_validation_combobox").SelectedItem = ProgramRun.queue;
+                        type.SelectedItem = "1 Year Subscription";
+                        run.get<TextBox>("subkey_textbox").Text = "PG-1234-TEST";
+                        validate.PerformClick();
+                    });
+                    run.wait_for_message("ERROR: 1330 Could not connect to server.");
+                    ProgramRun.wait_for(() => run.ui(() => validate.Enabled));
+
+                    run.ui(() =>
+                    {
+                        type.SelectedItem = "Demo";
+                        validate.PerformClick();
+                    });
+                    run.wait_for_message("Error 1320 Could not connect to server.");
+                }
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = proxy;
             }
         }
 
