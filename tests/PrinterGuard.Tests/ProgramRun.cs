@@ -205,6 +205,13 @@ namespace PrinterGuard.Tests
             }
         }
 
+        public static string output_of(string program, string arguments)
+        {
+            ProcessStartInfo info = new ProcessStartInfo(program, arguments) { UseShellExecute = false, RedirectStandardOutput = true };
+            using (Process process = Process.Start(info))
+                return process.StandardOutput.ReadToEnd();
+        }
+
         public static void Main(string[] args)
         {
             // Mode "tick": one tick of the print scheduler after the start, then exit

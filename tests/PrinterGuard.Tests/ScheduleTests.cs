@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -117,9 +116,7 @@ namespace PrinterGuard.Tests
 
         private static int queue_jobs(string which)
         {
-            ProcessStartInfo info = new ProcessStartInfo("lpstat", "-W " + which + " -o " + ProgramRun.queue) { UseShellExecute = false, RedirectStandardOutput = true };
-            using (Process lpstat = Process.Start(info))
-                return lpstat.StandardOutput.ReadToEnd().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Length;
+            return ProgramRun.output_of("lpstat", "-W " + which + " -o " + ProgramRun.queue).Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Length;
         }
     }
 }

@@ -42,13 +42,14 @@ namespace PrinterGuard.Tests
         public void second_start_says_already_running()
         {
             string home = Path.Combine(Path.GetTempPath(), "pg-test-" + Guid.NewGuid().ToString("N"));
+            string machiva = Path.Combine(home, "Printer Guard", "Machiva.dll");
             Process first = start_sh(home), second = null;
             try
             {
-                ProgramRun.wait_for(() => File.Exists(Path.Combine(home, "Printer Guard", "Machiva.dll")) && File.ReadAllBytes(Path.Combine(home, "Printer Guard", "Machiva.dll"))[800] == '@', 120);
+                ProgramRun.wait_for(() => File.Exists(machiva) && File.ReadAllBytes(machiva)[800] == '@', 120);
 
                 second = start_sh(home);
-                ProgramRun.wait_for(() => window_names().Contains("Application Running"), 120);
+                ProgramRun.wait_for(() => ProgramRun.output_of("xwininfo", "-root -tree").Contains("Application Running"), 120);
                 Assert.False(second.HasExited);
             }
             finally
@@ -70,13 +71,6 @@ namespace PrinterGuard.Tests
             Process start = Process.Start(info);
             start.BeginOutputReadLine();
             return start;
-        }
-
-        private static string window_names()
-        {
-            ProcessStartInfo info = new ProcessStartInfo("xwininfo", "-root -tree") { UseShellExecute = false, RedirectStandardOutput = true };
-            using (Process xwininfo = Process.Start(info))
-                return xwininfo.StandardOutput.ReadToEnd();
         }
     }
 }
