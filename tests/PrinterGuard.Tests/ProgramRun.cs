@@ -45,6 +45,8 @@ namespace PrinterGuard.Tests
             data = Path.Combine(this.data_home, "Printer Guard");
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", this.data_home);
 
+            // A form of an earlier run may still be listed while it closes: take only a new one
+            Form[] earlier = Application.OpenForms.Cast<Form>().ToArray();
             Thread watcher = new Thread(() => watch_message_boxes(answer_message, () => running)) { IsBackground = true };
             watcher.Start();
 
@@ -52,7 +54,7 @@ namespace PrinterGuard.Tests
             ui_thread.SetApartmentState(ApartmentState.STA);
             ui_thread.Start();
 
-            form = wait_for(() => Application.OpenForms.OfType<PGMainForm>().FirstOrDefault(f => !f.IsDisposed));
+            form = wait_for(() => Application.OpenForms.OfType<PGMainForm>().FirstOrDefault(f => !earlier.Contains(f)));
             wait_for(() => get<System.Windows.Forms.Timer>("print_scheduler_timer").Enabled);
         }
 
