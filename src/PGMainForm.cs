@@ -293,6 +293,7 @@ namespace PrinterGuard
             {
                 if (out_data != null)
                     out_data.Close();
+                throw;
             }
 
         } // End of write_to_file_tokenized
@@ -504,7 +505,7 @@ namespace PrinterGuard
                 out_data.Seek(start, SeekOrigin.Begin);
 
                 for (int i = 0; i < offset; i++)
-                    out_data.Write(7);
+                    out_data.Write(b);
 
                 out_data.Close();
             }
@@ -1431,6 +1432,7 @@ namespace PrinterGuard
                     }
 
                     args.Graphics.DrawImage(test_print, m);
+                    test_print.Dispose();
                  
                 };
 
