@@ -30,6 +30,9 @@ namespace PrinterGuard.Tests
 
         private readonly List<string> message_list = new List<string>();
         private readonly Thread ui_thread;
+        // Mono recreates the form's window when ShowInTaskbar changes (minimize, restore): calls go
+        // through a control of the same UI thread whose window stays
+        private readonly Control invoker;
         private volatile bool running = true;
 
         // The test host reads its own config file: apply the program's connection limit (src/App.config)
@@ -56,6 +59,12 @@ namespace PrinterGuard.Tests
 
             form = wait_for(() => Application.OpenForms.OfType<PGMainForm>().FirstOrDefault(f => !earlier.Contains(f)));
             wait_for(() => get<System.Windows.Forms.Timer>("print_scheduler_timer").Enabled);
+            invoker = (Control)form.Invoke((Func<Control>)(() =>
+            {
+                Control c = new Control();
+                c.CreateControl();
+                return c;
+            }));
         }
 
         public string[] messages
@@ -83,17 +92,17 @@ namespace PrinterGuard.Tests
         public object call(string method, params object[] args)
         {
             MethodInfo m = typeof(PGMainForm).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-            return form.Invoke((Func<object>)(() => m.Invoke(form, args)));
+            return invoker.Invoke((Func<object>)(() => m.Invoke(form, args)));
         }
 
         public T ui<T>(Func<T> f)
         {
-            return (T)form.Invoke(f);
+            return (T)invoker.Invoke(f);
         }
 
         public void ui(Action a)
         {
-            form.Invoke(a);
+            invoker.Invoke(a);
         }
 
         // Validated printer, behind the licence check, through the program's own add_printer
@@ -119,7 +128,7 @@ namespace PrinterGuard.Tests
         public void Dispose()
         {
             exit_answer = DialogResult.Yes;
-            form.BeginInvoke((Action)(() => form.Close()));
+            invoker.BeginInvoke((Action)(() => form.Close()));
             ui_thread.Join(20000);
             running = false;
         }

@@ -12,12 +12,20 @@ namespace PrinterGuard.Tests
             using (ProgramRun run = new ProgramRun())
             {
                 NotifyIcon tray = run.get<NotifyIcon>("tray_notifyicon");
-                run.ui(() => run.form.WindowState = FormWindowState.Minimized);
-                ProgramRun.wait_for(() => run.ui(() => tray.Visible && !run.form.ShowInTaskbar), 10);
+                // What the program did on minimizing: Mono, recreating the window for ShowInTaskbar,
+                // may report it Normal again afterwards and so hide the icon
+                bool in_tray = false;
+                run.ui(() =>
+                {
+                    run.form.Resize += (sender, e) => in_tray |= tray.Visible && !run.form.ShowInTaskbar;
+                    run.form.WindowState = FormWindowState.Minimized;
+                });
+                ProgramRun.wait_for(() => in_tray, 10);
 
                 run.ui(() => run.get<ToolStripMenuItem>("printerGuardToolStripMenuItem").PerformClick());
                 Assert.Equal(FormWindowState.Normal, run.ui(() => run.form.WindowState));
                 Assert.False(run.ui(() => tray.Visible));
+                Assert.True(run.ui(() => run.form.ShowInTaskbar));
 
                 run.exit_answer = DialogResult.No;
                 run.ui(() => run.get<ToolStripMenuItem>("exitToolStripMenuItem").PerformClick());
