@@ -437,7 +437,7 @@ namespace PrinterGuard
 
                 if (responseFromServer != "" && responseFromServer.Contains('/'))
                 {
-                    responseFromServer = responseFromServer.Replace('-', '/').Trim('\0').Trim(' ').Trim(' ');
+                    responseFromServer = responseFromServer.Replace('-', '/').Trim('\0').Trim(' ');
 
                     DateTime varDate = DateTime.ParseExact(responseFromServer, "M/d/yyyy", CultureInfo.InvariantCulture);
 
@@ -1011,7 +1011,7 @@ namespace PrinterGuard
                 printer_bytes = Convert.FromBase64String(read_from_file_tokenized(local_app_data + "\\Pvalk.dll", 5000, 200, '@', '$'));
                 printer = DecryptStringFromBytes(printer_bytes, chappachi_chavi, chappachi_iv);
 
-                schedule_printer_combobox.Items.Add(printer.Replace('_', ' ').Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' '));
+                schedule_printer_combobox.Items.Add(printer.Replace('_', ' ').Trim('\0').Trim(' '));
             }
 
             if (printer_present_at_loc(local_app_data + "\\Pvalk.dll", 7000, '@'))
@@ -1019,7 +1019,7 @@ namespace PrinterGuard
                 printer_bytes = Convert.FromBase64String(read_from_file_tokenized(local_app_data + "\\Pvalk.dll", 7000, 200, '@', '$'));
                 printer = DecryptStringFromBytes(printer_bytes, chappachi_chavi, chappachi_iv);
 
-                schedule_printer_combobox.Items.Add(printer.Replace('_', ' ').Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' '));
+                schedule_printer_combobox.Items.Add(printer.Replace('_', ' ').Trim('\0').Trim(' '));
             }
 
             if (printer_present_at_loc(local_app_data + "\\Pvalk.dll", 9000, '@'))
@@ -1027,7 +1027,7 @@ namespace PrinterGuard
                 printer_bytes = Convert.FromBase64String(read_from_file_tokenized(local_app_data + "\\Pvalk.dll", 9000, 200, '@', '$'));
                 printer = DecryptStringFromBytes(printer_bytes, chappachi_chavi, chappachi_iv);
 
-                schedule_printer_combobox.Items.Add(printer.Replace('_', ' ').Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' '));
+                schedule_printer_combobox.Items.Add(printer.Replace('_', ' ').Trim('\0').Trim(' '));
             }
 
         } // End of list_printers_for_scheduling
@@ -1069,10 +1069,10 @@ namespace PrinterGuard
                 string expiry_date = DecryptStringFromBytes(Convert.FromBase64String(read_from_file_tokenized(local_app_data + "\\Pvalk.dll", pvsn_location1 + 600, 200, '@', '$')), chappachi_chavi, chappachi_iv);
                 string printer = DecryptStringFromBytes(Convert.FromBase64String(read_from_file_tokenized(local_app_data + "\\Pvalk.dll", pvsn_location1, 200, '@', '$')), chappachi_chavi, chappachi_iv);
 
-                printer = printer.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ');
+                printer = printer.Trim('\0').Trim(' ');
                 printer = printer.Replace('_', ' ');
 
-                expiry_date = expiry_date.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ');
+                expiry_date = expiry_date.Trim('\0').Trim(' ');
 
                 DateTime varDate = DateTime.ParseExact(expiry_date, "M/d/yyyy", CultureInfo.InvariantCulture);
                 int date_diff = varDate.Subtract(DateTime.Now.Date).Days;
@@ -1094,10 +1094,10 @@ namespace PrinterGuard
             {
                 int found_printer = 0;
                 string expiry_date = DecryptStringFromBytes(Convert.FromBase64String(read_from_file_tokenized(local_app_data + "\\Pvalk.dll", pvsn_location2 + 600, 200, '@', '$')), chappachi_chavi, chappachi_iv);
-                expiry_date = expiry_date.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ');
+                expiry_date = expiry_date.Trim('\0').Trim(' ');
 
                 string printer = DecryptStringFromBytes(Convert.FromBase64String(read_from_file_tokenized(local_app_data + "\\Pvalk.dll", pvsn_location2, 200, '@', '$')), chappachi_chavi, chappachi_iv);
-                printer = printer.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ');
+                printer = printer.Trim('\0').Trim(' ');
                 printer = printer.Replace('_', ' ');
 
                 DateTime varDate = DateTime.ParseExact(expiry_date, "M/d/yyyy", CultureInfo.InvariantCulture);
@@ -1120,10 +1120,10 @@ namespace PrinterGuard
             {
                 int found_printer = 0;
                 string expiry_date = DecryptStringFromBytes(Convert.FromBase64String(read_from_file_tokenized(local_app_data + "\\Pvalk.dll", pvsn_location3 + 600, 100, '@', '$')), chappachi_chavi, chappachi_iv);
-                expiry_date = expiry_date.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ');
+                expiry_date = expiry_date.Trim('\0').Trim(' ');
 
                 string printer = DecryptStringFromBytes(Convert.FromBase64String(read_from_file_tokenized(local_app_data + "\\Pvalk.dll", pvsn_location3, 200, '@', '$')), chappachi_chavi, chappachi_iv);
-                printer = printer.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ');
+                printer = printer.Trim('\0').Trim(' ');
                 printer = printer.Replace('_', ' ');
 
                 DateTime varDate = DateTime.ParseExact(expiry_date, "M/d/yyyy", CultureInfo.InvariantCulture);
@@ -1172,19 +1172,19 @@ namespace PrinterGuard
             {
                 printer_name = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 10000, 200, '@', '$');
                 if(printer_name != null)
-                    printer_name = printer_name.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ').Replace('_', ' ');
+                    printer_name = printer_name.Trim('\0').Trim(' ').Replace('_', ' ');
 
                 day = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 10300, 200, '@', '$');
                 if (day != null)
-                    day = day.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ');
+                    day = day.Trim('\0').Trim(' ');
 
                 hours = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 10600, 200, '@', '$');
                 if (hours != null)
-                    hours = hours.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ');
+                    hours = hours.Trim('\0').Trim(' ');
 
                 minutes = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 10900, 200, '@', '$');
                 if (minutes != null)
-                    minutes = minutes.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ');
+                    minutes = minutes.Trim('\0').Trim(' ');
 
                 printer1 = printer_name;
                 day1 = day;
@@ -1196,19 +1196,19 @@ namespace PrinterGuard
             {
                 printer_name = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 12000, 200, '@', '$');
                 if (printer_name != null)
-                    printer_name = printer_name.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ').Replace('_', ' ');
+                    printer_name = printer_name.Trim('\0').Trim(' ').Replace('_', ' ');
 
                 day = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 12300, 200, '@', '$');
                 if (day != null)
-                    day = day.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ');
+                    day = day.Trim('\0').Trim(' ');
 
                 hours = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 12600, 200, '@', '$');
                 if (hours != null)
-                    hours = hours.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ');
+                    hours = hours.Trim('\0').Trim(' ');
 
                 minutes = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 12900, 200, '@', '$');
                 if (minutes != null)
-                    minutes = minutes.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ');
+                    minutes = minutes.Trim('\0').Trim(' ');
 
 
                 printer2 = printer_name;
@@ -1221,19 +1221,19 @@ namespace PrinterGuard
             {
                 printer_name = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 14000, 200, '@', '$');
                 if (printer_name != null)
-                    printer_name = printer_name.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ').Replace('_', ' ');
+                    printer_name = printer_name.Trim('\0').Trim(' ').Replace('_', ' ');
 
                 day = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 14300, 200, '@', '$');
                 if (day != null)
-                    day = day.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ');
+                    day = day.Trim('\0').Trim(' ');
 
                 hours = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 14600, 200, '@', '$');
                 if (hours != null)
-                    hours = hours.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ');
+                    hours = hours.Trim('\0').Trim(' ');
 
                 minutes = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 14900, 200, '@', '$');
                 if (minutes != null)
-                    minutes = minutes.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ');
+                    minutes = minutes.Trim('\0').Trim(' ');
 
                 printer3 = printer_name;
                 day3 = day;
@@ -1279,19 +1279,19 @@ namespace PrinterGuard
             {
                 printer_name = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 10000, 200, '@', '$');
                 if (printer_name != null)
-                    printer_name = printer_name.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ').Replace('_',' ');
+                    printer_name = printer_name.Trim('\0').Trim(' ').Replace('_',' ');
 
                 day = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 10300, 200, '@', '$');
                 if (day != null)
-                    day = day.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ');
+                    day = day.Trim('\0').Trim(' ');
 
                 hours = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 10600, 200, '@', '$');
                 if (hours != null)
-                hours = hours.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ');
+                hours = hours.Trim('\0').Trim(' ');
 
                 minutes = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 10900, 200, '@', '$');
                 if (minutes != null)
-                    minutes = minutes.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ');
+                    minutes = minutes.Trim('\0').Trim(' ');
 
                 printer_name1 = printer_name;
                 day1 = day;
@@ -1301,19 +1301,19 @@ namespace PrinterGuard
             {
                 printer_name = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 12000, 200, '@', '$');
                 if (printer_name != null)
-                    printer_name = printer_name.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ').Replace('_', ' ');
+                    printer_name = printer_name.Trim('\0').Trim(' ').Replace('_', ' ');
 
                 day = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 12300, 200, '@', '$');
                 if (day != null)
-                    day = day.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ');
+                    day = day.Trim('\0').Trim(' ');
 
                 hours = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 12600, 200, '@', '$');
                 if (hours != null)
-                hours = hours.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ');
+                hours = hours.Trim('\0').Trim(' ');
 
                 minutes = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 12900, 200, '@', '$');
                 if (minutes != null)
-                    minutes = minutes.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ');
+                    minutes = minutes.Trim('\0').Trim(' ');
 
                 printer_name2 = printer_name;
                 day2 = day;
@@ -1323,19 +1323,19 @@ namespace PrinterGuard
             {
                 printer_name = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 14000, 200, '@', '$');
                 if (printer_name != null)
-                    printer_name = printer_name.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ').Replace('_', ' ');
+                    printer_name = printer_name.Trim('\0').Trim(' ').Replace('_', ' ');
 
                 day = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 14300, 200, '@', '$');
                 if (day != null)
-                    day = day.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ');
+                    day = day.Trim('\0').Trim(' ');
 
                 hours = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 14600, 200, '@', '$');
                 if (hours != null)
-                    hours = hours.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ');
+                    hours = hours.Trim('\0').Trim(' ');
 
                 minutes = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 14900, 200, '@', '$');
                 if (minutes != null)
-                    minutes = minutes.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ');
+                    minutes = minutes.Trim('\0').Trim(' ');
 
                 printer_name3 = printer_name;
                 day3 = day;
@@ -1374,7 +1374,7 @@ namespace PrinterGuard
             if (printer_present_at_loc(local_app_data + "\\Chavel.dll", 10000, '@'))
             {
                 string printer_name = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 10000, 200, '@', '$');
-                check_printer = printer_name.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ').Replace('_', ' ');
+                check_printer = printer_name.Trim('\0').Trim(' ').Replace('_', ' ');
 
                 if (printer == check_printer)
                     ret = 10000;
@@ -1383,7 +1383,7 @@ namespace PrinterGuard
             if (printer_present_at_loc(local_app_data + "\\Chavel.dll", 12000, '@'))
             {
                 string printer_name = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 12000, 200, '@', '$');
-                check_printer = printer_name.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ').Replace('_', ' ');
+                check_printer = printer_name.Trim('\0').Trim(' ').Replace('_', ' ');
 
                 if (printer == check_printer)
                     ret = 12000;
@@ -1392,7 +1392,7 @@ namespace PrinterGuard
             if (printer_present_at_loc(local_app_data + "\\Chavel.dll", 14000, '@'))
             {
                 string printer_name = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 14000, 200, '@', '$');
-                check_printer = printer_name.Trim('\0').Trim(' ').TrimEnd(' ').TrimStart(' ').TrimEnd(' ').Replace('_', ' ');
+                check_printer = printer_name.Trim('\0').Trim(' ').Replace('_', ' ');
 
                 if (printer == check_printer)
                     ret = 14000;
