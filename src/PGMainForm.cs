@@ -280,7 +280,7 @@ namespace PrinterGuard
                 string tmp_str = start_char + str_data + stop_char;
 
 
-                out_data.Seek(System.Convert.ToInt32(start_index), SeekOrigin.Begin);
+                out_data.Seek(start_index, SeekOrigin.Begin);
 
                 byte[] bytes = System.Text.Encoding.UTF8.GetBytes(tmp_str);
 
@@ -470,15 +470,12 @@ namespace PrinterGuard
 
         private void list_all_printers()
         {
-
-            string local_app_data = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\Printer Guard";
-
             try
             {
                 foreach (String printer in PrinterSettings.InstalledPrinters)
                 {
-                    if (!printer.ToString().Contains("Foxit") && !printer.ToString().Contains("Microsoft XPS") && !printer.ToString().Contains("CutePDF"))
-                        printer_validation_combobox.Items.Add(printer.ToString().Trim('\0'));
+                    if (!printer.Contains("Foxit") && !printer.Contains("Microsoft XPS") && !printer.Contains("CutePDF"))
+                        printer_validation_combobox.Items.Add(printer.Trim('\0'));
                 }
             }
             catch (Exception e)
@@ -820,11 +817,11 @@ namespace PrinterGuard
                     HttpWebResponse response = (HttpWebResponse)webRequest.GetResponse();
                     string responseFromServer = new StreamReader(response.GetResponseStream()).ReadToEnd();
 
-                    if (responseFromServer.ToString().Trim(' ') == "exists")
+                    if (responseFromServer.Trim(' ') == "exists")
                     {
                         MessageBox.Show("Key exists. Please purchase another subscription", "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
-                    else if (responseFromServer.ToString().Trim(' ') == "successful")
+                    else if (responseFromServer.Trim(' ') == "successful")
                     {
                         if (vacant_loc_in_file(local_app_data + "\\Pvalk.dll", 5000, '@'))
                         {
@@ -941,12 +938,12 @@ namespace PrinterGuard
                 HttpWebResponse response = (HttpWebResponse)webRequest.GetResponse();
                 string responseFromServer = new StreamReader(response.GetResponseStream()).ReadToEnd();
 
-                if (responseFromServer.ToString().Trim(' ') == "exists")
+                if (responseFromServer.Trim(' ') == "exists")
                 {
                     MessageBox.Show("Key previously validated and/or Demo already tested.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
 
-                else if (responseFromServer.ToString().Trim(' ') == "successful")
+                else if (responseFromServer.Trim(' ') == "successful")
                 {
                     remove_demo();
 
@@ -1422,13 +1419,13 @@ namespace PrinterGuard
 
                     System.Drawing.Rectangle m = args.MarginBounds;
 
-                    if ((double)test_print.Width / (double)test_print.Height > (double)m.Width / (double)m.Height) // image is wider
+                    if ((double)test_print.Width / test_print.Height > (double)m.Width / m.Height) // image is wider
                     {
                         m.Height = (int)((double)test_print.Height / test_print.Width * m.Width);
                     }
                     else
                     {
-                        m.Width = (int)(test_print.Width * (double)m.Height / (double)test_print.Height);
+                        m.Width = (int)(test_print.Width * (double)m.Height / test_print.Height);
                     }
 
                     args.Graphics.DrawImage(test_print, m);
