@@ -1167,19 +1167,19 @@ namespace PrinterGuard
 
             if (printer_schedule_location1 != 0)
             {
-                printer_name = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 10000, 200, '@', '$');
+                printer_name = read_from_file_tokenized(local_app_data + "\\Chavel.dll", printer_schedule_location1, 200, '@', '$');
                 if(printer_name != null)
                     printer_name = printer_name.Trim('\0').Trim(' ').Replace('_', ' ');
 
-                day = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 10300, 200, '@', '$');
+                day = read_from_file_tokenized(local_app_data + "\\Chavel.dll", printer_schedule_location1 + 300, 200, '@', '$');
                 if (day != null)
                     day = day.Trim('\0').Trim(' ');
 
-                hours = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 10600, 200, '@', '$');
+                hours = read_from_file_tokenized(local_app_data + "\\Chavel.dll", printer_schedule_location1 + 600, 200, '@', '$');
                 if (hours != null)
                     hours = hours.Trim('\0').Trim(' ');
 
-                minutes = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 10900, 200, '@', '$');
+                minutes = read_from_file_tokenized(local_app_data + "\\Chavel.dll", printer_schedule_location1 + 900, 200, '@', '$');
                 if (minutes != null)
                     minutes = minutes.Trim('\0').Trim(' ');
 
@@ -1191,19 +1191,19 @@ namespace PrinterGuard
 
             if (printer_schedule_location2 != 0)
             {
-                printer_name = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 12000, 200, '@', '$');
+                printer_name = read_from_file_tokenized(local_app_data + "\\Chavel.dll", printer_schedule_location2, 200, '@', '$');
                 if (printer_name != null)
                     printer_name = printer_name.Trim('\0').Trim(' ').Replace('_', ' ');
 
-                day = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 12300, 200, '@', '$');
+                day = read_from_file_tokenized(local_app_data + "\\Chavel.dll", printer_schedule_location2 + 300, 200, '@', '$');
                 if (day != null)
                     day = day.Trim('\0').Trim(' ');
 
-                hours = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 12600, 200, '@', '$');
+                hours = read_from_file_tokenized(local_app_data + "\\Chavel.dll", printer_schedule_location2 + 600, 200, '@', '$');
                 if (hours != null)
                     hours = hours.Trim('\0').Trim(' ');
 
-                minutes = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 12900, 200, '@', '$');
+                minutes = read_from_file_tokenized(local_app_data + "\\Chavel.dll", printer_schedule_location2 + 900, 200, '@', '$');
                 if (minutes != null)
                     minutes = minutes.Trim('\0').Trim(' ');
 
@@ -1216,19 +1216,19 @@ namespace PrinterGuard
 
             if (printer_schedule_location3 != 0)
             {
-                printer_name = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 14000, 200, '@', '$');
+                printer_name = read_from_file_tokenized(local_app_data + "\\Chavel.dll", printer_schedule_location3, 200, '@', '$');
                 if (printer_name != null)
                     printer_name = printer_name.Trim('\0').Trim(' ').Replace('_', ' ');
 
-                day = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 14300, 200, '@', '$');
+                day = read_from_file_tokenized(local_app_data + "\\Chavel.dll", printer_schedule_location3 + 300, 200, '@', '$');
                 if (day != null)
                     day = day.Trim('\0').Trim(' ');
 
-                hours = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 14600, 200, '@', '$');
+                hours = read_from_file_tokenized(local_app_data + "\\Chavel.dll", printer_schedule_location3 + 600, 200, '@', '$');
                 if (hours != null)
                     hours = hours.Trim('\0').Trim(' ');
 
-                minutes = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 14900, 200, '@', '$');
+                minutes = read_from_file_tokenized(local_app_data + "\\Chavel.dll", printer_schedule_location3 + 900, 200, '@', '$');
                 if (minutes != null)
                     minutes = minutes.Trim('\0').Trim(' ');
 
@@ -1274,19 +1274,19 @@ namespace PrinterGuard
 
             if (printer_schedule_location1 != 0)
             {
-                printer_name = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 10000, 200, '@', '$');
+                printer_name = read_from_file_tokenized(local_app_data + "\\Chavel.dll", printer_schedule_location1, 200, '@', '$');
                 if (printer_name != null)
                     printer_name = printer_name.Trim('\0').Trim(' ').Replace('_',' ');
 
-                day = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 10300, 200, '@', '$');
+                day = read_from_file_tokenized(local_app_data + "\\Chavel.dll", printer_schedule_location1 + 300, 200, '@', '$');
                 if (day != null)
                     day = day.Trim('\0').Trim(' ');
 
-                hours = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 10600, 200, '@', '$');
+                hours = read_from_file_tokenized(local_app_data + "\\Chavel.dll", printer_schedule_location1 + 600, 200, '@', '$');
                 if (hours != null)
                 hours = hours.Trim('\0').Trim(' ');
 
-                minutes = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 10900, 200, '@', '$');
+                minutes = read_from_file_tokenized(local_app_data + "\\Chavel.dll", printer_schedule_location1 + 900, 200, '@', '$');
                 if (minutes != null)
                     minutes = minutes.Trim('\0').Trim(' ');
 
@@ -1296,19 +1296,19 @@ namespace PrinterGuard
 
             if (printer_schedule_location2 != 0)
             {
-                printer_name = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 12000, 200, '@', '$');
+                printer_name = read_from_file_tokenized(local_app_data + "\\Chavel.dll", printer_schedule_location2, 200, '@', '$');
                 if (printer_name != null)
                     printer_name = printer_name.Trim('\0').Trim(' ').Replace('_', ' ');
 
-                day = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 12300, 200, '@', '$');
+                day = read_from_file_tokenized(local_app_data + "\\Chavel.dll", printer_schedule_location2 + 300, 200, '@', '$');
                 if (day != null)
                     day = day.Trim('\0').Trim(' ');
 
-                hours = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 12600, 200, '@', '$');
+                hours = read_from_file_tokenized(local_app_data + "\\Chavel.dll", printer_schedule_location2 + 600, 200, '@', '$');
                 if (hours != null)
                 hours = hours.Trim('\0').Trim(' ');
 
-                minutes = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 12900, 200, '@', '$');
+                minutes = read_from_file_tokenized(local_app_data + "\\Chavel.dll", printer_schedule_location2 + 900, 200, '@', '$');
                 if (minutes != null)
                     minutes = minutes.Trim('\0').Trim(' ');
 
@@ -1318,19 +1318,19 @@ namespace PrinterGuard
 
             if (printer_schedule_location3 != 0)
             {
-                printer_name = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 14000, 200, '@', '$');
+                printer_name = read_from_file_tokenized(local_app_data + "\\Chavel.dll", printer_schedule_location3, 200, '@', '$');
                 if (printer_name != null)
                     printer_name = printer_name.Trim('\0').Trim(' ').Replace('_', ' ');
 
-                day = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 14300, 200, '@', '$');
+                day = read_from_file_tokenized(local_app_data + "\\Chavel.dll", printer_schedule_location3 + 300, 200, '@', '$');
                 if (day != null)
                     day = day.Trim('\0').Trim(' ');
 
-                hours = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 14600, 200, '@', '$');
+                hours = read_from_file_tokenized(local_app_data + "\\Chavel.dll", printer_schedule_location3 + 600, 200, '@', '$');
                 if (hours != null)
                     hours = hours.Trim('\0').Trim(' ');
 
-                minutes = read_from_file_tokenized(local_app_data + "\\Chavel.dll", 14900, 200, '@', '$');
+                minutes = read_from_file_tokenized(local_app_data + "\\Chavel.dll", printer_schedule_location3 + 900, 200, '@', '$');
                 if (minutes != null)
                     minutes = minutes.Trim('\0').Trim(' ');
 
