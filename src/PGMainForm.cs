@@ -714,7 +714,7 @@ namespace PrinterGuard
             // If verified to be true, then only fill this
             bool valid_key = false;
 
-            //Step1 : Get required data
+            // Get required data
             validation_printer_combobox_read();
             subkey_textbox_read();
 
@@ -753,10 +753,10 @@ namespace PrinterGuard
 
 
 
-            //Step 2: Verify details
+            // Verify details
             try
             {
-                // Step 2.1: Check if subscription number is valid
+                // Check if subscription number is valid
                 HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(url_wpdm);
 
                 string postData = "action=wpdm_pp_ajax_call&execute=verifylicense";
@@ -792,7 +792,7 @@ namespace PrinterGuard
             {
                 try
                 {
-                    // Step 2.2: Check if PVSN and Subscription key already exist
+                    // Check if PVSN and Subscription key already exist
                     HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(url_paid);
 
                     string postData = "pvsn=" + enc_printer_name;
@@ -879,7 +879,7 @@ namespace PrinterGuard
 
             string local_app_data = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\Printer Guard";
 
-            //Step1 : Get required data
+            // Get required data
             validation_printer_combobox_read();
 
             // Unencrypted data
@@ -912,7 +912,7 @@ namespace PrinterGuard
 
 
             
-            //Step 2: Verify details
+            // Verify details
             try
             {
                 HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(url_demo);
