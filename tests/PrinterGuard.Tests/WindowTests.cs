@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -15,12 +16,20 @@ namespace PrinterGuard.Tests
                 // What the program did on minimizing: Mono, recreating the window for ShowInTaskbar,
                 // may report it Normal again afterwards and so hide the icon
                 bool in_tray = false;
+                int resizes = 0;
                 run.ui(() =>
                 {
-                    run.form.Resize += (sender, e) => in_tray |= tray.Visible && !run.form.ShowInTaskbar;
+                    run.form.Resize += (sender, e) =>
+                    {
+                        resizes++;
+                        in_tray |= tray.Visible && !run.form.ShowInTaskbar;
+                    };
                     run.form.WindowState = FormWindowState.Minimized;
                 });
                 ProgramRun.wait_for(() => in_tray, 10);
+                // Restore as a user would, once the window manager's answers to the minimize are in
+                for (int seen = -1; seen != resizes; Thread.Sleep(1000))
+                    seen = resizes;
 
                 run.ui(() => run.get<ToolStripMenuItem>("printerGuardToolStripMenuItem").PerformClick());
                 Assert.Equal(FormWindowState.Normal, run.ui(() => run.form.WindowState));
